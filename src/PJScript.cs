@@ -27,7 +27,8 @@ public class PJScript : MonoBehaviour {
 	controllerCanvas controll;
 	void Start () {
 		rb = GetComponent<Rigidbody> ();
-		canChange = new bool[3];
+		// cameraFollow's Awake may have sized the slots already.
+		if (canChange == null) canChange = new bool[3];
 		cagadas = new List<GameObject> ();
 		sc = GetComponentInChildren<SphereCollider> ();
 		pe = GetComponentInChildren<ParticleSystem> ();
