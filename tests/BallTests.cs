@@ -145,7 +145,7 @@ public class BallTests {
 	}
 
 	[Fact]
-	public void KeyLFreesTheCameraToPanTurnAndComeBack () {
+	public void KeyLFreesTheCameraToPanZoomTurnAndComeBack () {
 		Load (1);
 		Press (KeyCode.L);
 		Transform camera = rig.transform;
@@ -153,6 +153,10 @@ public class BallTests {
 		Engine.Frame (20);
 		Assert.Equal (start, camera.position);
 		Assert.InRange ((camera.forward - (player.transform.position - camera.position).normalized).magnitude, 0, 0.01f);
+		Input.SetAxis ("Mouse ScrollWheel", 0.5f);
+		Engine.Frame ();
+		Input.SetAxis ("Mouse ScrollWheel", 0);
+		Assert.Equal (start.magnitude - 1, (camera.position - player.transform.position).magnitude, 2);
 		Input.mousePosition = new Vector3 (0, 300, 0);
 		Engine.Frame ();
 		Assert.True (camera.position.x > start.x);

@@ -8,7 +8,7 @@ using Xunit;
 static class Host {
 	// Loads a scene as the example builds it, with no input held and time at its normal scale.
 	public static void Load (int index) {
-		foreach (string axis in new[] { "Horizontal", "Vertical", "Jump" }) {
+		foreach (string axis in new[] { "Horizontal", "Vertical", "Jump", "Mouse ScrollWheel" }) {
 			Input.SetAxis (axis, 0);
 		}
 		Input.mousePosition = new Vector3 (400, 300, 0);
