@@ -70,9 +70,10 @@ public static class Scenes {
 		}
 	}
 	public static GameObject[] Tagged (string tag) => GameObject.FindGameObjectsWithTag (tag);
+	// Presses at 100 frames a second: the key is down in a frame with no physics step, the next has one.
 	public static void Press (KeyCode key) {
 		Input.Press (key);
-		Engine.Frame ();
+		Engine.Frame (2, 0.01f);
 	}
 	// What physics would deliver: a collision with other, to the player unless another is named, or other's trigger.
 	public static void Hit (GameObject other, GameObject to = null) => (to ?? player).SendMessage ("OnCollisionEnter", new Collision { gameObject = other });

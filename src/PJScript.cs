@@ -17,6 +17,7 @@ public class PJScript : MonoBehaviour {
 	public float slowTime;
 	private float originalSpeed;
 	private bool slow;
+	private bool shrinkPressed, growPressed, slowPressed;
 	private int index;
 	private bool[] canChange;
 	public GameObject bullet;
@@ -44,6 +45,12 @@ public class PJScript : MonoBehaviour {
 		// of trigger slots.
 		canChange = new bool[index];
 	}
+	// A key is down for one frame, which may have no physics step, so Update keeps it for FixedUpdate.
+	void Update () {
+		shrinkPressed |= Input.GetKeyDown (KeyCode.Alpha1);
+		growPressed |= Input.GetKeyDown (KeyCode.Alpha2);
+		slowPressed |= Input.GetKeyDown (KeyCode.O);
+	}
 	void FixedUpdate () {
 		timerLittle += Time.fixedDeltaTime;
 		timerSlow += Time.fixedDeltaTime;
@@ -63,7 +70,7 @@ public class PJScript : MonoBehaviour {
 		// Shrink and grow share timerLittle and little. After a change, little stays true for
 		// littleTime and is then cleared, which restarts the timer. With littleTime 2 that is
 		// about 4 s between size changes.
-		if (Input.GetKeyDown (KeyCode.Alpha1) && timerLittle > littleTime && little == false) {
+		if (shrinkPressed && timerLittle > littleTime && little == false) {
 			if (sc.radius > 0.21f) {
 				sc.radius -= 0.1f;
 				pe.startLifetime -= 0.32f;
@@ -77,7 +84,7 @@ public class PJScript : MonoBehaviour {
 		}
 		// This runs after the shrink block, which has already set little, so shrink and grow never
 		// both fire in one step.
-		if (Input.GetKeyDown (KeyCode.Alpha2) && timerLittle > littleTime && little == false) {
+		if (growPressed && timerLittle > littleTime && little == false) {
 			if (sc.radius < 1f) {
 				sc.radius += 0.1f;
 				pe.startLifetime += 0.32f;
@@ -96,7 +103,7 @@ public class PJScript : MonoBehaviour {
 
 		// Slow motion sets time scale to 0.3 and doubles speed for slowTime. The next use needs
 		// slowTime + 3 more after it ends.
-		if (Input.GetKeyDown (KeyCode.O) && timerSlow > slowTime + 3 && slow == false) {
+		if (slowPressed && timerSlow > slowTime + 3 && slow == false) {
 			Time.timeScale = 0.3f;
 			speed *= 2;
 			timerSlow = 0;
@@ -107,6 +114,7 @@ public class PJScript : MonoBehaviour {
 			slow = false;
 			Time.timeScale = 1f;
 		}
+		shrinkPressed = growPressed = slowPressed = false;
 
 
 
@@ -116,6 +124,7 @@ public class PJScript : MonoBehaviour {
 			StartCoroutine(waitForJump());
 		} 
 		if (colision.gameObject.CompareTag ("dieWall")) {
+			Time.timeScale = 1;
 			SceneManager.LoadScene (2);
 
 		}
@@ -128,15 +137,17 @@ public class PJScript : MonoBehaviour {
 
 		if (other.gameObject.CompareTag ("End")) {
 			print ("End");
+			Time.timeScale = 1;
 			SceneManager.LoadScene (2);
 		}
 		if (other.gameObject.CompareTag ("goEnd")) {
+			Time.timeScale = 1;
 			SceneManager.LoadScene (4);
 		}
 		int num = -1;
-		// TryParse leaves 0 on a non-numeric name. Objects tagged "trueTrigger" are used as
-		// 1-based slots, so their names must be numbers from 1 to canChange.Length.
-		int.TryParse (other.gameObject.name, out num);
+		// A non-numeric name keeps -1, which the camera ignores. Objects tagged "trueTrigger" are
+		// used as 1-based slots, so their names must be numbers from 1 to canChange.Length.
+		if (!int.TryParse (other.gameObject.name, out num)) num = -1;
 		index = num;
 
 		if (other.gameObject.CompareTag ("trueTrigger")) {

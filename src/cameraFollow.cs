@@ -55,7 +55,7 @@ public class cameraFollow : MonoBehaviour {
 
 			if(idM == null || !DOTween.IsTweening(idM))
 			{
-				idM = transform.DOMove(target.position + new Vector3((relativePosition.x), -(relativePosition.y), relativePosition.z), 0.5f);
+				idM = transform.DOMove(target.position + new Vector3(-(relativePosition.x), -(relativePosition.y), -(relativePosition.z)), 0.5f);
 			}
 		}
 	}

@@ -22,6 +22,7 @@ public class moveAlone : MonoBehaviour {
 			rb.velocity = -Vector3.right * 10;
 
 		} else if (colision.gameObject.CompareTag ("Player")) {
+			Time.timeScale = 1;
 			SceneManager.LoadScene(2);
 		}
 		else

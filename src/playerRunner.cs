@@ -16,6 +16,7 @@ public class playerRunner : MonoBehaviour {
 	public float slowTime;
 	private float originalSpeed;
 	private bool slow;
+	private bool shrinkPressed, growPressed, slowPressed;
 	private int index;
 	private bool[] canChange;
 	public GameObject bullet;
@@ -40,6 +41,12 @@ public class playerRunner : MonoBehaviour {
 
 		canChange = new bool[index];
 	}
+	// A key is down for one frame, which may have no physics step, so Update keeps it for FixedUpdate.
+	void Update () {
+		shrinkPressed |= Input.GetKeyDown (KeyCode.Alpha1);
+		growPressed |= Input.GetKeyDown (KeyCode.Alpha2);
+		slowPressed |= Input.GetKeyDown (KeyCode.O);
+	}
 	void FixedUpdate () {
 		timerLittle += Time.fixedDeltaTime;
 		timerSlow += Time.fixedDeltaTime;
@@ -53,7 +60,7 @@ public class playerRunner : MonoBehaviour {
 		
 		
 		// The size cycle works as in PJScript: changes are about 2 × littleTime apart.
-		if (Input.GetKeyDown (KeyCode.Alpha1) && timerLittle > littleTime && little == false) {
+		if (shrinkPressed && timerLittle > littleTime && little == false) {
 			if (sc.radius > 0.21f) {
 				sc.radius -= 0.1f;
 				pe.startLifetime -= 0.32f;
@@ -65,7 +72,7 @@ public class playerRunner : MonoBehaviour {
 			timerLittle = 0;
 			little = false;
 		}
-		if (Input.GetKeyDown (KeyCode.Alpha2) && timerLittle > littleTime && little == false) {
+		if (growPressed && timerLittle > littleTime && little == false) {
 			if (sc.radius < 1f) {
 				sc.radius += 0.1f;
 				pe.startLifetime += 0.32f;
@@ -81,7 +88,7 @@ public class playerRunner : MonoBehaviour {
 		}
 
 
-		if (Input.GetKeyDown (KeyCode.O) && timerSlow > slowTime + 3 && slow == false) {
+		if (slowPressed && timerSlow > slowTime + 3 && slow == false) {
 			Time.timeScale = 0.3f;
 			speed *= 2;
 			timerSlow = 0;
@@ -92,6 +99,7 @@ public class playerRunner : MonoBehaviour {
 			slow = false;
 			Time.timeScale = 1f;
 		}
+		shrinkPressed = growPressed = slowPressed = false;
 
 
 
@@ -108,9 +116,10 @@ public class playerRunner : MonoBehaviour {
 			}
 		}
 		if (colision.gameObject.CompareTag ("dieWall")) {
-			// Saves this run's time under "record" before the end scene loads.
+			// Saves this run's time under "record" before the runner reloads.
 			PlayerPrefs.SetFloat ("record", cms.getTimer ());
 			print ("End");
+			Time.timeScale = 1;
 			SceneManager.LoadScene (3);
 		}
 	}
@@ -122,6 +131,7 @@ public class playerRunner : MonoBehaviour {
 
 		if (other.gameObject.CompareTag ("End")) {
 			print ("End");
+			Time.timeScale = 1;
 			SceneManager.LoadScene (2);
 		} else if (other.gameObject.CompareTag ("points")) {
 			// Each pickup adds 5 seconds and is destroyed so it counts only once.

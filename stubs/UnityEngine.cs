@@ -98,29 +98,33 @@ namespace UnityEngine {
 		public static void print (object message) => Console.WriteLine (message);
 	}
 
-	// What the host calls in the engine's place: each frame is one fixed step of game time.
+	// What the host calls in the engine's place: frames of game time.
 	public static class Engine {
-		static readonly List<(MonoBehaviour owner, IEnumerator routine, float at)> routines = new ();
-		static int frames;
-		static float time => frames * Time.fixedDeltaTime;
+		static readonly List<(MonoBehaviour owner, IEnumerator routine, double at)> routines = new ();
+		static double time;
+		static float unstepped;
 
 		internal static void Step (MonoBehaviour owner, IEnumerator routine) {
 			if (routine.MoveNext ()) {
 				routines.Add ((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 			}
 		}
-		public static void Frame (int count = 1) {
+		// A frame of the given seconds; physics steps every fixedDeltaTime, so a shorter frame may have none.
+		public static void Frame (int count = 1, float seconds = 0.02f) {
 			for (; count > 0; count--) {
+				Time.deltaTime = seconds;
 				Each (0, 1, "Awake");
 				Each (1, 2, "Start");
-				Each (2, 2, "FixedUpdate");
-				foreach (Rigidbody rb in GameObject.scene.Select (g => g.GetComponent<Rigidbody> ()).Where (rb => rb != null).ToList ()) {
-					rb.velocity += rb.force * Time.fixedDeltaTime;
-					rb.force = new Vector3 ();
-					rb.transform.position += rb.velocity * Time.fixedDeltaTime;
+				for (unstepped += seconds; unstepped >= Time.fixedDeltaTime; unstepped -= Time.fixedDeltaTime) {
+					Each (2, 2, "FixedUpdate");
+					foreach (Rigidbody rb in GameObject.scene.Select (g => g.GetComponent<Rigidbody> ()).Where (rb => rb != null).ToList ()) {
+						rb.velocity += rb.force * Time.fixedDeltaTime;
+						rb.force = new Vector3 ();
+						rb.transform.position += rb.velocity * Time.fixedDeltaTime;
+					}
 				}
 				Each (2, 2, "Update");
-				frames++;
+				time += seconds;
 				foreach (var r in routines.Where (r => r.at <= time + 0.001f).ToList ()) {
 					routines.Remove (r);
 					if (r.owner.gameObject.inScene) {

@@ -105,12 +105,13 @@ public class BallTests {
 			Load (1);
 			Engine.Frame ();
 			GameObject wall = new GameObject (tag, tag);
+			Time.timeScale = 0.3f;
 			if (tag == "dieWall") {
 				Hit (wall);
 			} else {
 				Enter (wall);
 			}
-			Assert.Equal (scene, Application.loadedLevel);
+			Assert.Equal ((scene, 1f), (Application.loadedLevel, Time.timeScale));
 		}
 	}
 
@@ -140,6 +141,7 @@ public class BallTests {
 		Enter (trigger);
 		Engine.Frame ();
 		Enter (new GameObject ("4", "trueTrigger"));
+		Enter (new GameObject ("Cube"));
 		Engine.Frame (400);
 		Assert.InRange ((rig.transform.position - follow.transforms[1].position).magnitude, 0, 1);
 	}
@@ -163,7 +165,7 @@ public class BallTests {
 		Engine.Frame (100);
 		Input.mousePosition = new Vector3 (400, 300, 0);
 		Engine.Frame (30);
-		Assert.Equal (start.magnitude, (camera.position - player.transform.position).magnitude, 1);
+		Assert.InRange ((camera.position - start).magnitude, 0, 0.1f);
 	}
 
 	[Fact]
@@ -185,8 +187,9 @@ public class BallTests {
 		bullet = Shoot ();
 		Hit (ground, bullet);
 		Assert.False (bullet.inScene);
+		Time.timeScale = 0.3f;
 		Hit (player, Shoot ());
-		Assert.Equal (2, Application.loadedLevel);
+		Assert.Equal ((2, 1f), (Application.loadedLevel, Time.timeScale));
 	}
 
 	[Fact]

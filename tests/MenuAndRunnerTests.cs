@@ -92,11 +92,13 @@ public class MenuAndRunnerTests {
 		float timer = map.GetComponent<createMapScript> ().getTimer ();
 		float recordAtLoad = -1;
 		SceneManager.sceneLoaded = index => recordAtLoad = PlayerPrefs.GetFloat ("record");
+		Time.timeScale = 0.3f;
 		Hit (new GameObject ("wall", "dieWall"));
-		Assert.Equal ((timer, 3), (recordAtLoad, Application.loadedLevel));
+		Assert.Equal ((timer, 3, 1f), (recordAtLoad, Application.loadedLevel, Time.timeScale));
 		Load (3);
+		Time.timeScale = 0.3f;
 		Enter (new GameObject ("end", "End"));
-		Assert.Equal (2, Application.loadedLevel);
+		Assert.Equal ((2, 1f), (Application.loadedLevel, Time.timeScale));
 	}
 
 	[Fact]
