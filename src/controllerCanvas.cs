@@ -14,29 +14,29 @@ public class controllerCanvas : MonoBehaviour {
 	public float speedAlpha;
 	public textoUnoyDos[] textos;
 
-	GameObject[] aux;
+	GameObject[] canvasObjects;
 
 	// Use this for initialization
 	void Start () {
-		aux = GameObject.FindGameObjectsWithTag ("canvas");
+		canvasObjects = GameObject.FindGameObjectsWithTag ("canvas");
 		disappear ();
 	}
 
 	private void disappear()
 	{
-		for (int x = 0; x < aux.Length; x++) {
-			Image aux2 = aux [x].GetComponent<Image> ();
+		for (int x = 0; x < canvasObjects.Length; x++) {
+			Image image = canvasObjects [x].GetComponent<Image> ();
 
-			if(aux2 != null)
+			if(image != null)
 			{
-				aux2.CrossFadeAlpha(0,speedAlpha,true);
+				image.CrossFadeAlpha(0,speedAlpha,true);
 			}else{
 
-				Text aux3 = aux [x].GetComponent<Text> ();
+				Text text = canvasObjects [x].GetComponent<Text> ();
 
-				if(aux3 != null)
+				if(text != null)
 				{
-					aux3.CrossFadeAlpha(0,speedAlpha,true);
+					text.CrossFadeAlpha(0,speedAlpha,true);
 				}
 			}
 		
@@ -45,32 +45,32 @@ public class controllerCanvas : MonoBehaviour {
 
 	private void changeTexts(int index)
 	{
-		int op = 0;
+		int textIndex = 0;
 
-		for (int x = 0; x < aux.Length; x++) {
-			Image aux2 = aux [x].GetComponent<Image> ();
+		for (int x = 0; x < canvasObjects.Length; x++) {
+			Image image = canvasObjects [x].GetComponent<Image> ();
 
-			if(aux2 != null)
+			if(image != null)
 			{
-				aux2.CrossFadeAlpha(1,speedAlpha,true);
+				image.CrossFadeAlpha(1,speedAlpha,true);
 			}else{
 
-				Text aux3 = aux [x].GetComponent<Text> ();
+				Text text = canvasObjects [x].GetComponent<Text> ();
 
-				if(aux3 != null)
+				if(text != null)
 				{
-					if(op == 0)
+					if(textIndex == 0)
 					{
-						aux3.text = textos[index].texto1;
+						text.text = textos[index].texto1;
 					}
 					else
 					{
-						aux3.text = textos[index].texto2;
+						text.text = textos[index].texto2;
 					}
 
-					aux3.CrossFadeAlpha(1,speedAlpha,true);
+					text.CrossFadeAlpha(1,speedAlpha,true);
 
-					op = 1;
+					textIndex = 1;
 				}
 			}
 			
@@ -88,8 +88,6 @@ public class controllerCanvas : MonoBehaviour {
 
 	public void callFromTrigger(int index)
 	{
-		int aux = index - 1;
-
-		changeTexts (aux);
+		changeTexts (index - 1);
 	}
 }

@@ -6,15 +6,15 @@ public class menuController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject aux = GameObject.FindGameObjectWithTag ("text");
-		Text aux2 = null;
+		GameObject textObject = GameObject.FindGameObjectWithTag ("text");
+		Text text = null;
 
-		if (aux != null) {
-			aux2 = aux.GetComponent<Text>();
+		if (textObject != null) {
+			text = textObject.GetComponent<Text>();
 		}
 
-		if (aux2 != null) {
-			aux2.text = PlayerPrefs.GetFloat("record").ToString();		
+		if (text != null) {
+			text.text = PlayerPrefs.GetFloat("record").ToString();		
 		}
 
 	}
