@@ -25,9 +25,9 @@ public class cameraFollow : MonoBehaviour {
 	private float distanceMaxXZ;
 	/*-------------------------------------------------------*/
 	
-	private DG.Tweening.Tweener idR;
-	private DG.Tweening.Tweener idM;
-	private int indexA;
+	private Tweener rotationTween;
+	private Tweener moveTween;
+	private int pointIndex;
 
 	void Awake () {
 
@@ -53,9 +53,9 @@ public class cameraFollow : MonoBehaviour {
 		Vector3 actualRelative = new Vector3 (target.position.x - gameObject.transform.position.x, target.position.y - gameObject.transform.position.y, target.position.z - gameObject.transform.position.z);
 		if (actualRelative.magnitude > distanceMaxXZ) {
 
-			if(idM == null || !DOTween.IsTweening(idM))
+			if(moveTween == null || !DOTween.IsTweening(moveTween))
 			{
-				idM = transform.DOMove(target.position + new Vector3(-(relativePosition.x), -(relativePosition.y), -(relativePosition.z)), 0.5f);
+				moveTween = transform.DOMove(target.position - relativePosition, 0.5f);
 			}
 		}
 	}
@@ -95,9 +95,9 @@ public class cameraFollow : MonoBehaviour {
 
 			transform.GetChild (0).transform.LookAt (target);
 
-			if(idR == null || !DOTween.IsTweening(idR))
+			if(rotationTween == null || !DOTween.IsTweening(rotationTween))
 			{
-				idR = transform.DORotateQuaternion(transform.GetChild (0).transform.rotation,0.4f);
+				rotationTween = transform.DORotateQuaternion(transform.GetChild (0).transform.rotation,0.4f);
 			}
 
 			//Movemos los objetos segun los inputs hallados
@@ -106,16 +106,16 @@ public class cameraFollow : MonoBehaviour {
 			checkIfActualGreaterThanRelative ();
 		} else {
 			UpdateIndexFromPlayer();
-			transform.DOMove(transforms[indexA].position,3f);
-			transform.DORotateQuaternion(transforms[indexA].rotation,3f);
+			transform.DOMove(transforms[pointIndex].position,3f);
+			transform.DORotateQuaternion(transforms[pointIndex].rotation,3f);
 		}
 	}
 	void UpdateIndexFromPlayer()
 	{
-		int aux = target.gameObject.GetComponent<PJScript> ().getIndex();
+		int playerIndex = target.gameObject.GetComponent<PJScript> ().getIndex();
 		
-		if (aux < transforms.Length && aux > -1) {
-			indexA = aux;		
+		if (playerIndex < transforms.Length && playerIndex > -1) {
+			pointIndex = playerIndex;		
 		}
 	}
 }
