@@ -39,11 +39,11 @@ public class PJScript : MonoBehaviour {
 		// throws.
 		controll = GameObject.FindGameObjectWithTag("GameController").GetComponent<controllerCanvas>();
 	}
-	public void setCanTarget(int index) {
+	public void setCanTarget(int count) {
 		
 		// Replaces the array, so all trigger flags are cleared and its length becomes the number
 		// of trigger slots.
-		canChange = new bool[index];
+		canChange = new bool[count];
 	}
 	// A key is down for one frame, which may have no physics step, so Update keeps it for FixedUpdate.
 	void Update () {
@@ -144,11 +144,9 @@ public class PJScript : MonoBehaviour {
 			Time.timeScale = 1;
 			SceneManager.LoadScene (4);
 		}
-		int num = -1;
-		// A non-numeric name keeps -1, which the camera ignores. Objects tagged "trueTrigger" are
+		// A non-numeric name sets -1, which the camera ignores. Objects tagged "trueTrigger" are
 		// used as 1-based slots, so their names must be numbers from 1 to canChange.Length.
-		if (!int.TryParse (other.gameObject.name, out num)) num = -1;
-		index = num;
+		if (!int.TryParse (other.gameObject.name, out index)) index = -1;
 
 		if (other.gameObject.CompareTag ("trueTrigger")) {
 			

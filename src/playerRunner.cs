@@ -37,9 +37,9 @@ public class playerRunner : MonoBehaviour {
 		jump = false;
 		originalSpeed = speed;
 	}
-	public void setCanTarget(int index) {
+	public void setCanTarget(int count) {
 
-		canChange = new bool[index];
+		canChange = new bool[count];
 	}
 	// A key is down for one frame, which may have no physics step, so Update keeps it for FixedUpdate.
 	void Update () {
