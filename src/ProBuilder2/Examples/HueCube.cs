@@ -20,10 +20,10 @@ namespace ProBuilder2.Examples
 			Color[] uniqueColors = new Color[num_unique];
 
 			for(int i = 0; i < num_unique; i++)
-				uniqueColors[i] = HSVtoRGB(((float)i)/(float)num_unique*360f, 1f, 1f);
+				uniqueColors[i] = HSVtoRGB((float)i/num_unique*360f, 1f, 1f);
 
 			Color[] colors = pb.colors;
-			for(int i = 0; i < (int)pb.sharedIndices.Length; i++)
+			for(int i = 0; i < pb.sharedIndices.Length; i++)
 				foreach(int n in pb.sharedIndices[i].array)
 					colors[n] = uniqueColors[i];
 
